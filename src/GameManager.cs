@@ -23,6 +23,7 @@ public class GameManager : MonoBehaviour
     private bool check = true;
 
     public bool isGameStarted;
+    public bool isInputActive;
 
     public GameObject GameOverUI;
 
@@ -163,6 +164,14 @@ public class GameManager : MonoBehaviour
         {
             currentIndex += 1;
         }
+    }
+
+    /// <summary>
+    /// Invoked 3 s after time runs out: from then on the players' Up, Down and Submit work the menu.
+    /// </summary>
+    private void ActivateInput()
+    {
+        isInputActive = true;
     }
 
     public void TriggerButton()
