@@ -80,9 +80,17 @@ public class SimpleControllerGameplay : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The menu buttons work once GameManager.ActivateInput has opened the game-over menu.
+    /// </summary>
+    private bool IsMenuPressed(InputAction.CallbackContext context)
+    {
+        return context.performed && gameManager != null && gameManager.isInputActive;
+    }
+
     public void Up(InputAction.CallbackContext context)
     {
-        if (context.performed && gameManager != null && gameManager.isInputActive)
+        if (IsMenuPressed(context))
         {
             gameManager.MoveUp();
         }
@@ -90,7 +98,7 @@ public class SimpleControllerGameplay : MonoBehaviour
 
     public void Down(InputAction.CallbackContext context)
     {
-        if (context.performed && gameManager != null && gameManager.isInputActive)
+        if (IsMenuPressed(context))
         {
             gameManager.MoveDown();
         }
@@ -98,7 +106,7 @@ public class SimpleControllerGameplay : MonoBehaviour
 
     public void Submit(InputAction.CallbackContext context)
     {
-        if (context.performed && gameManager != null && gameManager.isInputActive)
+        if (IsMenuPressed(context))
         {
             gameManager.TriggerButton();
         }
