@@ -43,7 +43,11 @@ public class Bomb : BasePowerUp
 
     public void Explode() 
     {
-        FindObjectOfType<InputObjectController>().SetSuperPowerIcon(playerOwnerIndex, team);
+        // A thrown bomb cleared its owner's icon in Use.
+        if (transform.parent != null)
+        {
+            FindObjectOfType<InputObjectController>().SetSuperPowerIcon(playerOwnerIndex, team);
+        }
 
         bombAnimator.SetTrigger("attack");
         // Every Player collider in the radius is stunned, whatever its team.

@@ -24,7 +24,7 @@ public class CarrotSpawnMechanicTutorial : MonoBehaviour
 
 
         var transform = whole.GetComponent<Transform>();
-        var carrot = Instantiate(this.carrot, transform.position, new Quaternion(-90, 0, 0, 0));
+        var carrot = Instantiate(this.carrot, transform.position, Quaternion.Euler(-90, 0, 0));
 
         carrot.transform.SetParent(whole.transform);
 

@@ -146,6 +146,7 @@ public class PlayerScript : MonoBehaviour
         if (other.gameObject.tag == "Basket")
         {
             isNextToBasket = false;
+            canSteal = false;
         }
 
         if (other.gameObject.tag == "Hole")
@@ -159,6 +160,7 @@ public class PlayerScript : MonoBehaviour
     /// </summary>
     public void OnStun(int duration)
     {
+        CancelInvoke(nameof(EnablePlayerControls));
         simpleControllerGameplay.canMove = false;
         stunEfect.Play();
         StartCoroutine(RemoveStunWithDelay(duration));

@@ -63,6 +63,9 @@ namespace UnityEngine
         public static Quaternion AngleAxis(float angle, Vector3 axis) =>
             new Quaternion(Numerics.Quaternion.CreateFromAxisAngle(new Numerics.Vector3(axis.x, axis.y, axis.z), angle * MathF.PI / 180));
 
+        public static Quaternion Euler(float x, float y, float z) =>
+            new Quaternion(Numerics.Quaternion.CreateFromYawPitchRoll(y * MathF.PI / 180, x * MathF.PI / 180, z * MathF.PI / 180));
+
         public static Quaternion LookRotation(Vector3 forward) =>
             new Quaternion(Numerics.Quaternion.CreateFromYawPitchRoll(MathF.Atan2(forward.x, forward.z), -MathF.Asin(forward.normalized.y), 0));
     }

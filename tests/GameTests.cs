@@ -121,7 +121,8 @@ public class GameTests
     [Fact]
     public void PullingFreezesThePlayerForHalfASecondThenHeHoldsTheCarrot()
     {
-        StartMatch();
+        var manager = StartMatch();
+        Walk(2, 9, -6);
         Run("wait 2");
         var hole = Find<CarrotSpawnMechanic>().wholes.First(h => h.Spawned);
         Walk(2, hole.transform.position.x, hole.transform.position.z);
@@ -133,6 +134,22 @@ public class GameTests
         Assert.True(Script(2).isHoldingCarrot && Script(2).carrot.activeSelf);
         Assert.Equal(1, hole.transform.childCount);
         Assert.True(hole.transform.GetChild(0).gameObject.activeSelf);
+        Walk(2, 3, -6);
+        Run("2 pull", "wait 0.02");
+        Assert.Equal(1, manager.basket1.score);
+    }
+
+    [Fact]
+    public void AStunDuringThePullKeepsThePlayerFrozenAndEmptyHanded()
+    {
+        StartMatch();
+        Run("wait 2");
+        var hole = Find<CarrotSpawnMechanic>().wholes.First(h => h.Spawned);
+        Walk(2, hole.transform.position.x, hole.transform.position.z);
+        Run("2 pull", "wait 0.1");
+        Script(2).OnStun(2);
+        Run("wait 0.5");
+        Assert.False(CanMove(2) || Script(2).carrot.activeSelf);
     }
 
     [Fact]
