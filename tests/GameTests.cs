@@ -63,6 +63,18 @@ public class GameTests
         return powerUp;
     }
 
+    /// <summary>
+    /// Player 2 walks to the first carrot grown and pulls it.
+    /// </summary>
+    private static HoleMechanic PullTheFirstCarrot()
+    {
+        Run("wait 2");
+        var hole = Find<CarrotSpawnMechanic>().wholes.First(h => h.Spawned);
+        Walk(2, hole.transform.position.x, hole.transform.position.z);
+        Run("2 pull", "wait 0.1");
+        return hole;
+    }
+
     private static GameObject LooseCarrot(int number, float x, float z) =>
         Object.Instantiate(Script(number).dropPrefab, new Vector3(x, 7, z), Quaternion.identity);
 
@@ -123,10 +135,7 @@ public class GameTests
     {
         var manager = StartMatch();
         Walk(2, 9, -6);
-        Run("wait 2");
-        var hole = Find<CarrotSpawnMechanic>().wholes.First(h => h.Spawned);
-        Walk(2, hole.transform.position.x, hole.transform.position.z);
-        Run("2 pull", "wait 0.1");
+        var hole = PullTheFirstCarrot();
         Assert.False(CanMove(2));
         Assert.False(hole.Spawned);
         Run("wait 0.5");
@@ -143,10 +152,7 @@ public class GameTests
     public void AStunDuringThePullKeepsThePlayerFrozenAndEmptyHanded()
     {
         StartMatch();
-        Run("wait 2");
-        var hole = Find<CarrotSpawnMechanic>().wholes.First(h => h.Spawned);
-        Walk(2, hole.transform.position.x, hole.transform.position.z);
-        Run("2 pull", "wait 0.1");
+        PullTheFirstCarrot();
         Script(2).OnStun(2);
         Run("wait 0.5");
         Assert.False(CanMove(2) || Script(2).carrot.activeSelf);
