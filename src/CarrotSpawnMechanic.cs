@@ -20,18 +20,17 @@ public class CarrotSpawnMechanic : MonoBehaviour
     {
         yield return new WaitForSeconds(Random.Range(minSpawnRate, maxSpawnRate));
 
-        int wholeIndex = Random.Range(0, wholes.Count);
-        var whole = wholes[wholeIndex];
+        int holeIndex = Random.Range(0, wholes.Count);
+        var hole = wholes[holeIndex];
 
         // An occupied hole skips this round; no other hole is tried.
-        if (!whole.Spawned)
+        if (!hole.Spawned)
         {
-            var transform = whole.GetComponent<Transform>();
-            var carrot = Instantiate(this.carrot, transform.position, Quaternion.Euler(-90, 0, 0));
+            var carrot = Instantiate(this.carrot, hole.transform.position, Quaternion.Euler(-90, 0, 0));
 
-            carrot.transform.SetParent(whole.transform);
+            carrot.transform.SetParent(hole.transform);
 
-            whole.Spawned = true;
+            hole.Spawned = true;
         }
 
         StopAllCoroutines();

@@ -23,8 +23,7 @@ public class CarrotSpawnMechanicTutorial : MonoBehaviour
         yield return new WaitForSeconds(0);
 
 
-        var transform = whole.GetComponent<Transform>();
-        var carrot = Instantiate(this.carrot, transform.position, Quaternion.Euler(-90, 0, 0));
+        var carrot = Instantiate(this.carrot, whole.transform.position, Quaternion.Euler(-90, 0, 0));
 
         carrot.transform.SetParent(whole.transform);
 
