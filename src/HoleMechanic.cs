@@ -13,8 +13,7 @@ public class HoleMechanic : MonoBehaviour
         // Spawned first stops the check below from turning the collider back on.
         if (Collected)
         {
-            var colider = GetComponent<BoxCollider>();
-            colider.enabled = false;
+            GetComponent<BoxCollider>().enabled = false;
             Spawned = false;
             StartCoroutine(PlayParticles());
             Collected = false;
@@ -22,8 +21,7 @@ public class HoleMechanic : MonoBehaviour
 
         if (Spawned)
         {
-            var colider = GetComponent<BoxCollider>();
-            colider.enabled = true;
+            GetComponent<BoxCollider>().enabled = true;
         }
     }
 

@@ -108,13 +108,13 @@ public class TutorialManager : MonoBehaviour
                     tutorial4.SetActive(true);
 
                     enemyBasket.SetActive(true);
-                    enemyBasket.transform.GetChild(0).gameObject.transform.GetChild(0).gameObject.SetActive(true);
+                    enemyBasket.transform.GetChild(0).GetChild(0).gameObject.SetActive(true);
                     manager.teamTwoScoreText.gameObject.SetActive(true);
 
                     // A score of 0 means the planted carrot was stolen.
                     if (manager.basket2.score == 0)
                     {
-                        enemyBasket.transform.GetChild(0).gameObject.transform.GetChild(0).gameObject.SetActive(false);
+                        enemyBasket.transform.GetChild(0).GetChild(0).gameObject.SetActive(false);
 
                         tutorial1.SetActive(false);
                         tutorial2.SetActive(false);
@@ -185,7 +185,7 @@ public class TutorialManager : MonoBehaviour
                     tutorial7.SetActive(true);
                     check = false;
 
-                    EventSystem.current.SetSelectedGameObject(done.gameObject);
+                    EventSystem.current.SetSelectedGameObject(done);
                 }
                 break;
 
